@@ -34,14 +34,14 @@ namespace FSE
                     fPath += "\\fiddler2\\fiddler.exe";
 
                     // Check to see whether the registry contains an alternate path to Fiddler
-                    RegistryKey k4 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Fiddler2", false);
-                    if (null != k4)
+                    RegistryKey oFiddlerKey = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Fiddler2", false);
+                    if (null != oFiddlerKey)
                     {
-                        string s = (string)k4.GetValue("InstallPath", string.Empty);
+                        string s = (string)oFiddlerKey.GetValue("InstallPath", string.Empty);
                         // A missing value reads as empty, so the default path stands.
                         if (string.Empty != s)
                             fPath = s + "\\Fiddler.exe";
-                        k4.Close();
+                        oFiddlerKey.Close();
                     }
                     return fPath;
         case "userscript":
@@ -55,12 +55,12 @@ namespace FSE
                         sTemplatePath = sTemplatePath.Replace("\\Program Files", "\\Program Files (x86)");
                     }
                     sTemplatePath += "\\Fiddler2\\Scripts\\SampleRules.js";
-                    RegistryKey k2 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Fiddler2", false);
-                    if (null != k2)
+                    RegistryKey oTemplateKey = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Fiddler2", false);
+                    if (null != oTemplateKey)
                     {
                         // LMScriptPath is used as a folder prefix, so it is expected to end with a
                         // separator.
-                        string s = (string)k2.GetValue("LMScriptPath", string.Empty);
+                        string s = (string)oTemplateKey.GetValue("LMScriptPath", string.Empty);
                         if (string.Empty != s)
                         {
                             // Strips spaces, tabs and quotes that may wrap the stored path before
@@ -68,7 +68,7 @@ namespace FSE
                             s = s.Trim(new char[] { ' ', '\t', '"' });
                             sTemplatePath = s + "SampleRules.js";
                         }
-                        k2.Close();
+                        oTemplateKey.Close();
                     }                    
 
                     return sTemplatePath;
