@@ -119,9 +119,7 @@ namespace FSE
                 if (null != a)
                 {
                     s = (string)a.GetType().InvokeMember("get_Description", BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Instance, null, a, null);
-                    string evName = ei.Name;
-
-                    TreeNode tn = new TreeNode(evName);
+                    TreeNode tn = new TreeNode(ei.Name);
                     tn.ToolTipText = s;
                     tn.ForeColor = System.Drawing.Color.Purple;
                     lsTreeNodes.Add(tn);
@@ -153,9 +151,8 @@ namespace FSE
                     && (!mi.Name.StartsWith("set_")))
                     {
                         string methodName = mi.Name;
-                        ParameterInfo[] pis = mi.GetParameters();
                         methodName += "(";
-                        foreach (ParameterInfo pi in pis)
+                        foreach (ParameterInfo pi in mi.GetParameters())
                         {
                             // Parameter names only, each followed by a space, so Foo(a, b) shows
                             // as "Foo(a b )".
