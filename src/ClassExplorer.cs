@@ -73,7 +73,7 @@ namespace FSE
             lsTreeNodes.Sort(delegate(TreeNode n1, TreeNode n2)
               { return string.Compare(n1.Text, n2.Text); });
 
-            // Sorted by display text, which includes the type name, ordinal to the current
+            // Sorted by display text, which includes the type name, using the current
             // culture's string comparison.
             foreach (TreeNode n in lsTreeNodes)
             {
